@@ -25,9 +25,9 @@ class WTest {
         Console.WriteLine("state=" + state + " (1=READY,3=ERROR)  err=" + Ediabas.API.apiErrorCode());
         if (state == 1) {
             string v = null;
-            Ediabas.API.apiResultText(ref v, "ECU", 1, "");      Console.WriteLine("ECU      = " + v);
-            Ediabas.API.apiResultText(ref v, "REVISION", 1, ""); Console.WriteLine("REVISION = " + v);
-            Ediabas.API.apiResultText(ref v, "PACKAGE", 1, "");  Console.WriteLine("PACKAGE  = " + v);
+            Ediabas.API.apiResultText(out v, "ECU", 1, "");      Console.WriteLine("ECU      = " + v);
+            Ediabas.API.apiResultText(out v, "REVISION", 1, ""); Console.WriteLine("REVISION = " + v);
+            Ediabas.API.apiResultText(out v, "PACKAGE", 1, "");  Console.WriteLine("PACKAGE  = " + v);
             Console.WriteLine("=== WRAPPER BINDING VALIDATED (offline) ===");
         } else {
             Console.WriteLine("job error: " + Ediabas.API.apiErrorText());
