@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Linq;
+using NcsDummy.HelperClasses;
 
 namespace NcsDummy
 {

@@ -3,27 +3,6 @@ using NcsDummy.HelperClasses;
 namespace NcsDummy.Chassis
 {
     /// <summary>
-    /// Interface for retrieving chassis specific settings
-    /// </summary>
-    interface IChassis
-    {
-        string ParameterNames_FileName { get; }
-        int ParameterNames_CodeLength { get; }
-        string[] ParameterNames_Start { get; }
-        string[] ParameterNames_End { get; }
-
-        string ParameterValues_FileName { get; }
-        int ParameterValues_CodeLength { get; }
-        string[] ParameterValues_Start { get; }
-        string[] ParameterValues_End { get; }
-
-        string[] ModuleParameters_NameCodeStart { get; }
-        string[] ModuleParameters_ValueCodeStart { get; }
-
-        string Module { get; set; }
-    }
-
-    /// <summary>
     /// Default chassis object used by OBD2 Param
     /// </summary>
     abstract class ChassisBase : IChassis

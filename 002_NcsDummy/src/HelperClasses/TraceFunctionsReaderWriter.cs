@@ -280,58 +280,7 @@ namespace NcsDummy.HelperClasses
 					this.ModuleFunctions.Add(modulefunction);
 				}
 			}
-			LogSeverity severity = LogSeverity.Info;
-			string message;
-			if (this.ModuleFunctions.Count == 0)
-			{
-				message = string.Format("No {0} found in \"{1}\"", base.ListName(0).ToLower(), base.GetFileNameWithoutPath(this.FileNameInput));
-				severity = LogSeverity.Warning;
-			}
-			else
-			{
-				Collection<string> counts = new Collection<string>();
-				if (this.ModuleFunctions.GroupCount > 0)
-				{
-					counts.Add(string.Format("{0} {1}", this.ModuleFunctions.GroupCount, base.TypeName(this.ModuleFunctions.GroupCount, TypeNames.Group).ToLower()));
-				}
-				if (this.ModuleFunctions.FunctionCount > 0)
-				{
-					string multiword = string.Empty;
-					if (this.ModuleFunctions.MultiWordCount > 0)
-					{
-						// Each multiword function is counted once per word; the halving assumes
-						// two words per function.
-						multiword = string.Format(" with {0} multiword {1}", this.ModuleFunctions.MultiWordCount / 2, base.TypeName(this.ModuleFunctions.MultiWordCount / 2, TypeNames.Function).ToLower());
-					}
-					counts.Add(string.Format("{0} {1}{2}", this.ModuleFunctions.FunctionCount, base.TypeName(this.ModuleFunctions.FunctionCount, TypeNames.Function).ToLower(), multiword));
-				}
-				if (this.ModuleFunctions.PropertyCount > 0)
-				{
-					counts.Add(string.Format("{0} {1}", this.ModuleFunctions.PropertyCount, base.TypeName(this.ModuleFunctions.PropertyCount, TypeNames.Property).ToLower()));
-				}
-				if (this.ModuleFunctions.UnoccupiedCount > 0)
-				{
-					counts.Add(string.Format("{0} {1}", this.ModuleFunctions.UnoccupiedCount, base.TypeName(this.ModuleFunctions.UnoccupiedCount, TypeNames.Unoccupied).ToLower()));
-				}
-				message = string.Format("Successfully loaded {0} from \"{1}\"", base.Counts(counts), base.GetFileNameWithoutPath(this.FileNameInput));
-			}
-			Collection<string> remarks = new Collection<string>();
-			if (this.ModuleFunctions.UnresolvedCount > 0)
-			{
-				remarks.Add(string.Format("{0} unresolved {1}", this.ModuleFunctions.UnresolvedCount, base.ListName(this.ModuleFunctions.UnresolvedCount, ListTypes.FunctionKeywords).ToLower()));
-				severity = LogSeverity.Warning;
-			}
-			if (this.ModuleFunctions.UnresolvedParametersCount > 0)
-			{
-				remarks.Add(string.Format("{0} unresolved {1}", this.ModuleFunctions.UnresolvedParametersCount, base.ListName(this.ModuleFunctions.UnresolvedParametersCount, ListTypes.ParameterKeywords).ToLower()));
-				severity = LogSeverity.Warning;
-			}
-			message += base.Remarks(remarks, severity);
-			if (this.ModuleFunctions.UnresolvedCount > 0 || this.ModuleFunctions.UnresolvedParametersCount > 0)
-			{
-				message += ". Make sure NCS Expert has up-to-date definitions, and selected chassis and module match those of the trace file";
-			}
-			Log.AppendLine(message + ".", severity);
+			this.LogCounts(". Make sure NCS Expert has up-to-date definitions, and selected chassis and module match those of the trace file");
 			return true;
 		}
 		/// <summary>

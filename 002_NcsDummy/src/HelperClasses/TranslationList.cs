@@ -11,7 +11,7 @@ namespace NcsDummy.HelperClasses
    {
     // TranslationElement is a struct, so FirstOrDefault yields a default element when none
     // matches; a missing description then returns empty rather than throwing.
-    string translation = this.FirstOrDefault(le => le.Description == description).Translation;
+    string translation = this.FirstOrDefault(le => le.Keyword == description).Translation;
     if (translation == null) return string.Empty;
     // Parameter names are reported in upper case, parameter values (sub) in lower case.
     if (sub == false) return translation.ToUpper();
@@ -24,7 +24,7 @@ namespace NcsDummy.HelperClasses
    {
     // Unlike the two-argument indexer, no match gives the default element's Translation, with no
     // case change.
-    return this.FirstOrDefault(le => le.Description == description).Translation;
+    return this.FirstOrDefault(le => le.Keyword == description).Translation;
    }
   }
   public void Add(string description, string translation)
@@ -37,7 +37,7 @@ namespace NcsDummy.HelperClasses
   }
   public int CountElements(string description)
   {
-   return this.Count(le => le.Description == description);
+   return this.Count(le => le.Keyword == description);
   }
  }
 }

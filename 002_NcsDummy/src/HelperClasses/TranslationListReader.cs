@@ -7,9 +7,9 @@ namespace NcsDummy.HelperClasses
 {
     public class TranslationListReader
     {
-        private TranslationList _list;
+        private Translations _list;
 
-        public TranslationList List
+        public Translations List
         {
             get { return _list; }
         }
@@ -19,7 +19,7 @@ namespace NcsDummy.HelperClasses
         public bool IsReset { get { return List == null; } }
         public void Reset()
         {
-            _list = new TranslationList();
+            _list = new Translations();
         }
 
         private enum ReadStates
