@@ -41,7 +41,7 @@ namespace NcsDummy
 
 			var translationlistreader = new TranslationListReader();
 			translationlistreader.Reset();
-			translationlistreader.Read(Path.Combine(Application.StartupPath, "Translations.csv"));
+			translationlistreader.Read(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Translations.csv"));
 			_translations = translationlistreader.List;
 		}
 
@@ -233,7 +233,15 @@ namespace NcsDummy
 
 		internal void OpenLogFile(LogListViewItem loglistviewitem)
 		{
-			if (loglistviewitem.Path != null) Process.Start(loglistviewitem.Path);
+			if (loglistviewitem.Path == null) return;
+			try
+			{
+				Process.Start(loglistviewitem.Path);
+			}
+			catch (Exception ex)
+			{
+				Log.AppendLine(string.Format("An error occurred while opening \"{0}\": {1}", Path.GetFileName(loglistviewitem.Path), ex.Message.Replace(Environment.NewLine, " ")), LogSeverity.Error);
+			}
 		}
 
 		#endregion Methods

@@ -221,7 +221,7 @@ namespace NcsDummy.HelperClasses
 		{
 			get
 			{
-				return (base.ColumnWidthTranslation > 0) ? new int[] { "PARAMETER KEYWORD".Length, this.ModuleFunctions.MaxLengthKeyword, this.ModuleFunctions.MaxLengthParameterKeyword + 4 }.Max() + 3 : 0;
+				return (base.ColumnWidthTranslation > 0) ? new int[] { "PARAMETER KEYWORD".Length + 4, this.ModuleFunctions.MaxLengthKeyword, this.ModuleFunctions.MaxLengthParameterKeyword + 4 }.Max() + 3 : 0;
 			}
 		}
 	}
