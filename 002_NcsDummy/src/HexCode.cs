@@ -14,11 +14,6 @@ namespace NcsDummy
 
 		#region Constructors
 
-		public HexCode(ushort value)
-		{
-			_value = value;
-			_isset = true;
-		}
 		public HexCode(byte[] value)
 		{
 			_value = (ushort)(value[0] | value[1] << 8);

@@ -28,9 +28,6 @@ namespace NcsDummy.HelperClasses
         /// </summary>
         public bool Differences { get { return this.Any(moduleparameter => moduleparameter.Selected != moduleparameter.Selected2); } }
 
-        /// <exception cref="System.InvalidOperationException">The collection does not contain a parameter with the specified keyword.</exception>
-        public ModuleParameter this[string parameterkeyword] { get { return this.First(moduleparameter => moduleparameter.Keyword == parameterkeyword); } }
-
         public ModuleParameter this[string parameterkeyword, bool custom, EcuData ecudata] { get { return this.First(moduleparameter => moduleparameter.Keyword == parameterkeyword && moduleparameter.Custom == custom && moduleparameter.EcuData == ecudata); } }
 
         protected override void InsertItem(int index, ModuleParameter moduleparameter)
@@ -41,11 +38,6 @@ namespace NcsDummy.HelperClasses
             if (moduleparameter.EcuData.StringLength > _maxlengthecudata) _maxlengthecudata = moduleparameter.EcuData.StringLength;
             if (moduleparameter.Keyword.Length > _maxlengthkeyword) _maxlengthkeyword = moduleparameter.Keyword.Length;
             if (moduleparameter.Translation.Length > _maxlengthtranslation) _maxlengthtranslation = moduleparameter.Translation.Length;
-        }
-
-        public bool Contains(string parameterkeyword)
-        {
-            return this.Any(moduleparameter => moduleparameter.Keyword == parameterkeyword);
         }
 
         public bool Contains(string parameterkeyword, bool custom, EcuData ecudata)
