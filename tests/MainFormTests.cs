@@ -72,6 +72,12 @@ namespace Tests
             ChooseModule();
             Assert.Equal(new[] { new ChassisListItem("E46", "06") }, _form.comboBoxChassis.Items.Cast<ChassisListItem>());
 
+            // A keyword file's number may have three digits.
+            Directory.CreateDirectory(Path.Combine(_data.Daten, "E90"));
+            File.WriteAllBytes(Path.Combine(_data.Daten, "E90", "SWTFSW194.DAT"), NcsData.Schema);
+            _form.ReadNcsExpertPath();
+            Assert.Contains(new ChassisListItem("E90", "194"), _form.comboBoxChassis.Items.Cast<ChassisListItem>());
+
             _form.textBoxNcsExpertPath.Text = Path.Combine(_data.Root, "NONE");
             _form.ReadNcsExpertPath();
             Assert.Empty(_form.comboBoxChassis.Items);

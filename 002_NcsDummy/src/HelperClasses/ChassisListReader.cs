@@ -21,9 +21,9 @@ namespace NcsDummy.HelperClasses
             try
             {
                 // The file name is upper-cased before matching, so the pattern only needs
-                // upper-case letters; the number group is always two digits, e.g. "SWTFSW19" gives
-                // "19" and the rest of the name is not required to match.
-                var regexswt = new Regex(@"SWT(?<type>(F|P))SW(?<number>[0-9][0-9])\.DAT");
+                // upper-case letters; the number group takes all the digits, e.g. "SWTFSW194.DAT"
+                // gives "194", and the rest of the name is not required to match.
+                var regexswt = new Regex(@"SWT(?<type>(F|P))SW(?<number>[0-9]+)\.DAT");
                 foreach (var chassispath in Directory.GetDirectories(ncsexpertdatenpath))
                 {
                     // Only the first matching file in a chassis folder is used, so each folder
