@@ -116,6 +116,28 @@ namespace Tests
         }
 
         [Fact]
+        public void KeywordsShowHexCodesWithoutTranslationsAndAFailedWriteReturnsFalse()
+        {
+            var keywords = new KeywordsReaderWriter { ListType = ListTypes.FunctionKeywords, Translations = new Translations(), ExportHexCodes = true };
+            Assert.True(keywords.Read(Path.Combine(_data.Chassis, "SWTFSW06.DAT")));
+            var file = Path.Combine(_data.Root, "keywords.txt");
+            Assert.True(keywords.Write(file));
+            Assert.EndsWith("HEX CODE FUNCTION KEYWORD\n\n0010 TAGFAHRLICHT\n0011 ABBIEGELICHT\n0012 SPIEGEL_ANKLAPPEN\n", List(File.ReadAllText(file)));
+            Assert.False(keywords.Write(Path.Combine(_data.Root, "NONE", "keywords.txt")));
+        }
+
+        [Fact]
+        public void TranslationsReadUtf8TheLastLineAndNeedNoReset()
+        {
+            var reader = new TranslationListReader();
+            Assert.True(reader.Read(_data.Write("Translations.csv", "AKTIV,aktiv für\nWERT_01,value 01")));
+            Assert.Equal("aktiv für", reader.List["AKTIV"]);
+            Assert.Equal("value 01", reader.List["WERT_01"]);
+            reader.Reset();
+            Assert.True(reader.IsReset);
+        }
+
+        [Fact]
         public void ExportsParameterKeywords()
         {
             ChooseModule();

@@ -163,6 +163,7 @@ namespace NcsDummy
 		public bool Write(string filename)
 		{
 			FileNameOutput = filename;
+			var b = false;
 			TextWriter textwriter = null;
 			try
 			{
@@ -192,6 +193,7 @@ namespace NcsDummy
 				textwriter.Write(stringbuilder.ToString());
 
 				Log.AppendLine(string.Format("Successfully exported {0} to \"{1}\".", ListName(0).ToLower(), GetFileNameWithoutPath(FileNameOutput)), LogSeverity.Info, FileNameOutput);
+				b = true;
 			}
 			catch (Exception ex)
 			{
@@ -206,8 +208,7 @@ namespace NcsDummy
 				}
 			}
 
-			// Returns true even after a logged error, so callers cannot tell success from failure.
-			return true;
+			return b;
 		}
 		protected abstract void WriteList(StringBuilder stringbuilder);
 
@@ -358,9 +359,8 @@ namespace NcsDummy
 			get
 			{
 				// Width is the longer of the header and the longest hex code plus three spaces,
-				// e.g. header 8 gives 11. The column appears only when some translation is
-				// non-empty.
-				if (ExportHexCodes && Keywords != null && Keywords.MaxLengthTranslation > 0) return new int[] { "HEX CODE".Length, Keywords.MaxLengthHexCode }.Max() + 3;
+				// e.g. header 8 gives 11.
+				if (ExportHexCodes && Keywords != null) return new int[] { "HEX CODE".Length, Keywords.MaxLengthHexCode }.Max() + 3;
 				else return 0;
 			}
 		}

@@ -19,7 +19,7 @@ namespace NcsDummy.HelperClasses
         public bool IsReset { get { return List == null; } }
         public void Reset()
         {
-            _list = new Translations();
+            _list = null;
         }
 
         private enum ReadStates
@@ -40,6 +40,7 @@ namespace NcsDummy.HelperClasses
         public bool Read(string filename)
         {
             FileNameInput = filename;
+            _list = new Translations();
 
             Boolean success = false;
             Stream stream = null;
@@ -81,7 +82,8 @@ namespace NcsDummy.HelperClasses
 
             string description = null;
             StringBuilder sb = new StringBuilder();
-            while ((hexint = stream.ReadByte()) > -1) // While there's something to read...
+            StreamReader reader = new StreamReader(stream, Encoding.UTF8);
+            while ((hexint = reader.Read()) > -1) // While there's something to read...
             {
                 char c = (char)hexint;
                 switch (c)
@@ -163,6 +165,8 @@ namespace NcsDummy.HelperClasses
                         break;
                 }
             }            
+            // A last line without a line break concludes its element as a line break does.
+            if (description != null && sb.ToString().Trim() != String.Empty) this.List.Add(description, sb.ToString().Trim());
             if (this.List.Count > 0) // When something was read, notify success!
             {
                 Log.AppendLine(String.Format("Successfully loaded {0} translation{2} from \"{1}\".", this.List.Count, GetFileNameWithoutPath(FileNameInput), (this.List.Count > 1 ? "s" : String.Empty)), LogSeverity.Info);
