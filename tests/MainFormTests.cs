@@ -179,6 +179,10 @@ namespace Tests
             Assert.Contains("\n# 0x00001000 01 TAGFAHRLICHT\n* 01 01 AKTIV\n00 00 NICHT_AKTIV\n0x00001001 0C ABBIEGELICHT\n03 0C AKTIV\n* 00 00 NICHT_AKTIV\n"
                 + "# 0x00001003 02 TAGFAHRLICHT\n* 01 02 AKTIV\n00 00 NICHT_AKTIV\n? UNBEKANNT\n? * WERT_09\n", list);
             Assert.DoesNotContain("SPIEGEL", list);
+
+            // The last line counts without a line break too.
+            ChooseTraces("TAGFAHRLICHT\r\n\tAKTIV", NcsData.NettodataTrace);
+            Assert.Contains("\n# 0x00001000 01 TAGFAHRLICHT\n* 01 01 AKTIV\n", List(Export(ListTypes.TraceFunctions)));
         }
 
         [Fact]

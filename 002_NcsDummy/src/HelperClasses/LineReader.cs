@@ -22,6 +22,11 @@ namespace NcsDummy.HelperClasses
 
         public Types Type { get; private set; }
 
+        /// <summary>
+        /// True while a line has been begun and not yet ended by a line break.
+        /// </summary>
+        public bool Pending { get { return _line.Count > 0; } }
+
         /// <returns>True when the byte ends a line that is not blank.</returns>
         public bool Read(byte value)
         {

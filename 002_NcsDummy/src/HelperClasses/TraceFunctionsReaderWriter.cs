@@ -67,10 +67,10 @@ namespace NcsDummy.HelperClasses
 			this._modulefunctions = new ModuleFunctions();
 			int character;
 			// Bytes go through the line reader one at a time; a line is handled only when Read
-			// reports a complete one.
-			while ((character = stream.ReadByte()) > -1)
+			// reports a complete one. The end of the stream ends a last line as a line break does.
+			while ((character = stream.ReadByte()) > -1 || linereader.Pending)
 			{
-				if (linereader.Read((byte)character))
+				if (linereader.Read(character > -1 ? (byte)character : (byte)0xa))
 				{
 					string line = linereader.Buffer.Trim();
 					switch (linereader.Type)

@@ -49,8 +49,9 @@ namespace NcsDummy.HelperClasses
 
             _list = new ValueTraceList();
 
-            while ((hexint = stream.ReadByte()) > -1) // While there's something to read...
+            while ((hexint = stream.ReadByte()) > -1 || !sr.IsReset) // While there's something to read or a last line to store...
             {
+                if (hexint == -1) hexint = 0xa; // the end of the stream ends the last line as a line break does
                 TabNewLineReader.States tabnewlinereaderstate = tnlr.Read(hexint);
                 switch (tabnewlinereaderstate) // Check what TabNewLine.Read returned...
                 {
