@@ -114,7 +114,8 @@ namespace NcsDummy.HelperClasses
                                 // two-byte end, one trailing character is removed.
                                 description = description.Substring(0, description.Length - (end.Length - 1));
 
-                                readstate = ReadStates.End;   
+                                readstate = ReadStates.End;
+                                goto case ReadStates.End;
                             }
                             else
                             { readstate = ReadStates.None; }
@@ -128,8 +129,8 @@ namespace NcsDummy.HelperClasses
                         }
                         break;
                     case ReadStates.End:
-                        // The element is added one byte after the end match, so that byte is
-                        // otherwise ignored apart from the start mask.
+                        // The element is added on the byte that completes the end match, so a
+                        // start match on the next byte or the end of the stream cannot lose it.
                         if (description != string.Empty)
                         {
                             // The second indexer argument is true for every list type except

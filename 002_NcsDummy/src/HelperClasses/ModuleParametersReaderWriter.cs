@@ -165,9 +165,10 @@ namespace NcsDummy.HelperClasses
                             // If its valid but reads nothing (yet), we just continue reading and see what happens.
                         }
 
+                        if (readstate == ReadStates.End) goto case ReadStates.End;
                         break;
-                    // End is reached on the byte after the hexcode completed; that byte is not
-                    // passed to any reader, it only triggers storing the element.
+                    // End is handled on the byte that completed the hexcode, so a start on the
+                    // next byte cannot overwrite it before the element is stored.
                     case ReadStates.End:
                         string description;
                         // Unknown hexcodes get the description "?", which WriteListLine later
@@ -233,6 +234,7 @@ namespace NcsDummy.HelperClasses
                             // If its valid but reads nothing (yet), we just continue reading and see what happens.
                         }
 
+                        if (readstate == ReadStates.SubEnd) goto case ReadStates.SubEnd;
                         break;
                     case ReadStates.SubEnd:
 
