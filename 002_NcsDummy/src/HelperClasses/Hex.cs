@@ -201,9 +201,8 @@ namespace NcsDummy.HelperClasses
 
         public override int GetHashCode()
         {
-            // The hash is based on array identity rather than contents, so equal Hex values with
-            // different arrays can hash differently. It throws when the array is null.
-            return base.GetHashCode() ^ _hexintarray.GetHashCode();
+            // Built from the contents, so equal Hex values hash alike.
+            return Length == 0 ? 0 : HexIntArray.Aggregate(Length, (hash, i) => hash * 31 + i);
         }
 
         public object Clone()

@@ -276,9 +276,10 @@ namespace NcsDummy.HelperClasses
                         List<Hex> duplicates = le.Values.DuplicateHexCodes;
                         if (duplicates.Count > 0)
                         {
-                            // Dictionary.Add throws if two elements with duplicate values share a
-                            // hex code.
-                            duplicatevaluehexcodes.Add(le.HexCode, duplicates);
+                            // Elements that share a hex code share one entry.
+                            List<Hex> listed;
+                            if (duplicatevaluehexcodes.TryGetValue(le.HexCode, out listed)) listed.AddRange(duplicates);
+                            else duplicatevaluehexcodes.Add(le.HexCode, duplicates);
                         }
                     }
 
@@ -301,7 +302,9 @@ namespace NcsDummy.HelperClasses
                         List<Hex> duplicates = le.Values.UnresolvedHexCodes;
                         if (duplicates.Count > 0)
                         {
-                            unresolvedvaluehexcodes.Add(le.HexCode, duplicates);
+                            List<Hex> listed;
+                            if (unresolvedvaluehexcodes.TryGetValue(le.HexCode, out listed)) listed.AddRange(duplicates);
+                            else unresolvedvaluehexcodes.Add(le.HexCode, duplicates);
                         }
                     }
 
@@ -324,9 +327,10 @@ namespace NcsDummy.HelperClasses
                         List<string> dups = le.Values.UnresolvedDescriptions;
                         if (dups.Count > 0)
                         {
-                            // Dictionary.Add throws if two elements with unresolved values share a
-                            // description.
-                            unresolvedvaluedescriptions.Add(le.Description, dups);
+                            // Elements that share a description share one entry.
+                            List<string> listed;
+                            if (unresolvedvaluedescriptions.TryGetValue(le.Description, out listed)) listed.AddRange(dups);
+                            else unresolvedvaluedescriptions.Add(le.Description, dups);
                         }
                     }
 

@@ -99,14 +99,14 @@ namespace NcsDummy.HelperClasses
         /// Bit counter, Maximum value of bit counter). Hexcode is reversed</returns>
         public string ToString(bool changeendianness)
         {
-            // A missing hexcode array, description or value list gives null rather than a partial
-            // line.
-            if (HexCode.HexIntArray == null || Description == null || Values == null) return null;
+            // A missing hexcode array or description gives null rather than a partial line; a
+            // missing value list counts as no values.
+            if (HexCode.HexIntArray == null || Description == null) return null;
             else
             {
                 // With changeendianness the hexcode bytes are printed in reverse order; the
                 // description and values are unchanged.
-                return string.Format("{0}, {1}, (Count = {2}{3})", HexCode.ToString(changeendianness), Description, _values.Count, ValuesToString());
+                return string.Format("{0}, {1}, (Count = {2}{3})", HexCode.ToString(changeendianness), Description, Values == null ? 0 : Values.Count, ValuesToString());
             }
         }
 
@@ -135,9 +135,8 @@ namespace NcsDummy.HelperClasses
 
         public object Clone()
         {
-            // Values is cloned unconditionally, so this throws when the element was built with a
-            // null value list. The strings are shared, since strings are immutable.
-            return new ValueListElement((Hex)Start.Clone(), (Hex)HexCode.Clone(), Description, Translation, (List)Values.Clone());
+            // A null value list stays null. The strings are shared, since strings are immutable.
+            return new ValueListElement((Hex)Start.Clone(), (Hex)HexCode.Clone(), Description, Translation, Values == null ? null : (List)Values.Clone());
         }
     }
 }
