@@ -73,9 +73,8 @@ namespace NcsDummy
 		}
 		public override int GetHashCode()
 		{
-			// The hash mixes in IsSet although Equals ignores it, so equal values can hash
-			// differently.
-			return base.GetHashCode() ^ Value.GetHashCode() ^ IsSet.GetHashCode();
+			// IsSet is left out, as Equals leaves it out.
+			return Value.GetHashCode();
 		}
 
 		#endregion Methods: Public (Conversion)

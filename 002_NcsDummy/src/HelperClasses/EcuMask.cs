@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 
 namespace NcsDummy.HelperClasses
@@ -103,9 +104,8 @@ namespace NcsDummy.HelperClasses
 
         public override int GetHashCode()
         {
-            // Throws when Bytes is null. The hash also depends on the array reference, so two
-            // equal masks can hash differently.
-            return base.GetHashCode() ^ Bytes.GetHashCode();
+            // Built from the bytes, so equal masks hash alike.
+            return Length == 0 ? 0 : Bytes.Aggregate(Length, (hash, b) => hash * 31 + b);
         }
 
         public object Clone()
