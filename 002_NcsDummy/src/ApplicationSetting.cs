@@ -41,7 +41,7 @@ namespace NcsDummy
 		/// <summary>
 		/// An override equal to the default still counts as set.
 		/// </summary>
-		public bool IsSet { get { return _value != null && _defaultvalue != null; } }
+		public bool IsSet { get { return _value != null; } }
 
 		#endregion Properties
 	}

@@ -407,7 +407,7 @@ namespace NcsDummy.HelperClasses
 			{
 				for (int i = 16; i < moduleparameter.EcuData.Length; i += 16)
 				{
-					this.WriteListLine(stringbuilder, string.Empty, string.Empty, string.Empty, moduleparameter.EcuData.ToString(i, (i + 16 > moduleparameter.EcuData.Length) ? (moduleparameter.EcuData.Length - i) : 16), moduleparameter.GetEcuDataMasked(modulefunction.EcuMask).ToString(i, (i + 16 > moduleparameter.EcuData.Length) ? (moduleparameter.EcuData.Length - i) : 16), string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, true);
+					this.WriteListLine(stringbuilder, string.Empty, string.Empty, string.Empty, moduleparameter.EcuData.ToString(i, (i + 16 > moduleparameter.EcuData.Length) ? (moduleparameter.EcuData.Length - i) : 16), !(modulefunction.EcuLength > 0) ? string.Empty : moduleparameter.GetEcuDataMasked(modulefunction.EcuMask).ToString(i, (i + 16 > moduleparameter.EcuData.Length) ? (moduleparameter.EcuData.Length - i) : 16), string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, true);
 				}
 			}
 		}
