@@ -56,7 +56,7 @@ namespace Tests
             }
         }
 
-        // Job 14: the coding jobs of each described ECU, the others reported as not loaded.
+        // The coding jobs of each described ECU, the others reported as not loaded.
         [Fact]
         public void EnumJobsListsMatchingJobsPerEcu()
         {
@@ -71,7 +71,7 @@ namespace Tests
             Assert.EndsWith("=== done ===\n", output);
         }
 
-        // Job 15: WTest prints FRM_70's info.
+        // WTest prints FRM_70's info.
         [Fact]
         public void WTestPrintsFrmInfo()
         {
