@@ -58,7 +58,7 @@ namespace NcsDummy.HelperClasses
 		/// </summary>
 		protected override bool ReadCharacters(Stream stream)
 		{
-			string[] fields = default(string[]);
+			string[] fields = null;
 			bool functionfound = false;
 			bool nettodatafound = false;
 			LineReader linereader = new LineReader();
@@ -121,11 +121,10 @@ namespace NcsDummy.HelperClasses
 						// otherwise invalid stays true and the line throws.
 						if (!functionfound)
 						{
-							string[] parts = line.Split(new char[]
+							fields = line.Split(new char[]
 							{
 								','
 							});
-							fields = parts;
 							// Expected shape is a 10-character start address, a 4-digit hex count,
 							// then exactly count data fields. For example
 							// "0x00001000,0003,AA,BB,CC" gives 5 fields for count 3.
@@ -290,24 +289,20 @@ namespace NcsDummy.HelperClasses
 		protected void CheckDuplicateModuleParameters(ModuleParameters moduleparameters)
 		{
 			if (moduleparameters.Count > (from item in moduleparameters
-			select item.Keyword).Distinct<string>().Count<string>())
+			select item.Keyword).Distinct().Count())
 			{
-				Collection<string> collection = new Collection<string>();
-				using (IEnumerator<ModuleParameter> enumerator = (from item in moduleparameters
+				Collection<string> keywords = new Collection<string>();
+				foreach (ModuleParameter moduleparameter in from item in moduleparameters
 				orderby item.Selected descending
-				select item).GetEnumerator())
+				select item)
 				{
-					while (enumerator.MoveNext())
+					if (keywords.Contains(moduleparameter.Keyword))
 					{
-						ModuleParameter moduleParameter = enumerator.Current;
-						if (collection.Contains(moduleParameter.Keyword))
-						{
-							moduleParameter.Duplicate = true;
-						}
-						else
-						{
-							collection.Add(moduleParameter.Keyword);
-						}
+						moduleparameter.Duplicate = true;
+					}
+					else
+					{
+						keywords.Add(moduleparameter.Keyword);
 					}
 				}
 			}
@@ -319,61 +314,60 @@ namespace NcsDummy.HelperClasses
 		/// </summary>
 		protected bool CheckMultiWordModuleFunctionAndParameters(ModuleFunction modulefunction)
 		{
-			bool result = false;
 			if ((modulefunction.Type == Types.Function || modulefunction.Type == Types.Property) && this.ModuleFunctions.Count > 1 && this.ModuleFunctions.CountElements(modulefunction.Keyword) > 1)
 			{
-				ModuleFunction moduleFunction = this.ModuleFunctions[modulefunction.Keyword];
+				ModuleFunction earliermodulefunction = this.ModuleFunctions[modulefunction.Keyword];
 				modulefunction.MultiWord = true;
-				moduleFunction.MultiWord = true;
-				int count = modulefunction.ModuleParameters.Count;
-				int count2 = moduleFunction.ModuleParameters.Count;
-				if (count2 - count >= -1 && count2 - count <= 1)
+				earliermodulefunction.MultiWord = true;
+				int parametercount = modulefunction.ModuleParameters.Count;
+				int earlierparametercount = earliermodulefunction.ModuleParameters.Count;
+				if (earlierparametercount - parametercount >= -1 && earlierparametercount - parametercount <= 1)
 				{
-					EcuData ecuData = default(EcuData);
-					EcuData ecuData2 = default(EcuData);
-					// flag stays true only while every shared position has the selection on just
+					EcuData ecudata = default(EcuData);
+					EcuData earlierecudata = default(EcuData);
+					// onesided stays true only while every shared position has the selection on just
 					// one side.
-					bool flag = count2 == count;
+					bool onesided = earlierparametercount == parametercount;
 					// Only positions present in both lists are compared; the extra one in a longer
 					// list is ignored.
-					for (int i = 0; i < ((count2 > count) ? count2 : count); i++)
+					for (int i = 0; i < ((earlierparametercount > parametercount) ? earlierparametercount : parametercount); i++)
 					{
-						if (i < count2 && i < count)
+						if (i < earlierparametercount && i < parametercount)
 						{
-							if (moduleFunction.ModuleParameters[i].Selected && !modulefunction.ModuleParameters[i].Selected)
+							if (earliermodulefunction.ModuleParameters[i].Selected && !modulefunction.ModuleParameters[i].Selected)
 							{
-								ecuData2 = moduleFunction.ModuleParameters[i].EcuData;
-								moduleFunction.ModuleParameters[i].Selected = false;
+								earlierecudata = earliermodulefunction.ModuleParameters[i].EcuData;
+								earliermodulefunction.ModuleParameters[i].Selected = false;
 							}
-							else if (!moduleFunction.ModuleParameters[i].Selected && modulefunction.ModuleParameters[i].Selected)
+							else if (!earliermodulefunction.ModuleParameters[i].Selected && modulefunction.ModuleParameters[i].Selected)
 							{
-								ecuData = modulefunction.ModuleParameters[i].EcuData;
+								ecudata = modulefunction.ModuleParameters[i].EcuData;
 								modulefunction.ModuleParameters[i].Selected = false;
 							}
 							else
 							{
-								flag = false;
+								onesided = false;
 							}
 						}
 					}
 					// The new entry goes to the list itself, not to this function's parameters,
 					// unlike the one added for the earlier entry below.
-					if (flag || count2 > count)
+					if (onesided || earlierparametercount > parametercount)
 					{
-						this.ModuleFunctions.Add(new ModuleParameter(default(HexCode), (EcuData)ecuData.Clone(), string.Format("<{0}>", "Tatsächlich".ToLower()), string.Format("<{0}>", "Actual".ToLower()), false, false, true, true, false));
+						this.ModuleFunctions.Add(new ModuleParameter(default(HexCode), (EcuData)ecudata.Clone(), string.Format("<{0}>", "Tatsächlich".ToLower()), string.Format("<{0}>", "Actual".ToLower()), false, false, true, true, false));
 					}
-					if (flag || count2 < count)
+					if (onesided || earlierparametercount < parametercount)
 					{
-						moduleFunction.ModuleParameters.Add(new ModuleParameter(default(HexCode), (EcuData)ecuData2.Clone(), string.Format("<{0}>", "Tatsächlich".ToLower()), string.Format("<{0}>", "Actual".ToLower()), false, false, true, true, false));
+						earliermodulefunction.ModuleParameters.Add(new ModuleParameter(default(HexCode), (EcuData)earlierecudata.Clone(), string.Format("<{0}>", "Tatsächlich".ToLower()), string.Format("<{0}>", "Actual".ToLower()), false, false, true, true, false));
 					}
 				}
 				else
 				{
 					throw new Exception(string.Format("Inconsistent number of multiword parameter values ({0}).", modulefunction.Keyword));
 				}
-				result = true;
+				return true;
 			}
-			return result;
+			return false;
 		}
 		protected override void WriteSettings(StringBuilder stringbuilder)
 		{
@@ -439,82 +433,30 @@ namespace NcsDummy.HelperClasses
 		{
 			get
 			{
-				int result;
 				// Each flag column takes the wider of its header and marker plus 3 spaces, and
 				// only appears in text export when some row can use it.
-				if (base.ExportType == ExportTypes.TextFile && (this.ModuleFunctions.UnresolvedCount > 0 || this.ModuleFunctions.UnresolvedParametersCount > 0))
-				{
-					result = (new int[]
-					{
-						"U".Length,
-						"?".Length
-					}).Max() + 3;
-				}
-				else
-				{
-					result = 0;
-				}
-				return result;
+				return base.ExportType == ExportTypes.TextFile && (this.ModuleFunctions.UnresolvedCount > 0 || this.ModuleFunctions.UnresolvedParametersCount > 0) ? new int[] { "U".Length, "?".Length }.Max() + 3 : 0;
 			}
 		}
 		protected virtual int ColumnWidthMultiWord
 		{
 			get
 			{
-				int result;
-				if (base.ExportType == ExportTypes.TextFile && base.ExportEcuData && this.ModuleFunctions.MultiWordCount > 0)
-				{
-					result = (new int[]
-					{
-						"M".Length,
-						"#".Length
-					}).Max() + 3;
-				}
-				else
-				{
-					result = 0;
-				}
-				return result;
+				return base.ExportType == ExportTypes.TextFile && base.ExportEcuData && this.ModuleFunctions.MultiWordCount > 0 ? new int[] { "M".Length, "#".Length }.Max() + 3 : 0;
 			}
 		}
 		protected virtual int ColumnWidthCustom
 		{
 			get
 			{
-				int result;
-				if (base.ExportType == ExportTypes.TextFile && base.ExportEcuData && this.ModuleFunctions.CustomParametersCount > 0)
-				{
-					result = (new int[]
-					{
-						"C".Length,
-						"+".Length
-					}).Max() + 3;
-				}
-				else
-				{
-					result = 0;
-				}
-				return result;
+				return base.ExportType == ExportTypes.TextFile && base.ExportEcuData && this.ModuleFunctions.CustomParametersCount > 0 ? new int[] { "C".Length, "+".Length }.Max() + 3 : 0;
 			}
 		}
 		protected virtual int ColumnWidthSelected
 		{
 			get
 			{
-				int result;
-				if (base.ExportType == ExportTypes.TextFile)
-				{
-					result = (new int[]
-					{
-						"S".Length,
-						"*".Length
-					}).Max() + 3;
-				}
-				else
-				{
-					result = 0;
-				}
-				return result;
+				return base.ExportType == ExportTypes.TextFile ? new int[] { "S".Length, "*".Length }.Max() + 3 : 0;
 			}
 		}
 	}
