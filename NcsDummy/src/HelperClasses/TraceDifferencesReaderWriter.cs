@@ -75,42 +75,40 @@ namespace NcsDummy.HelperClasses
                                         // The merged function keeps the selection state from both
                                         // traces, so that the report can show both columns, 1 and
                                         // 2.
-                                        var modulefunction3 = new ModuleFunction(modulefunction.Type, modulefunction.HexCode, modulefunction.EcuAddress, modulefunction.EcuLength, modulefunction.EcuMask, modulefunction.Keyword, modulefunction.Translation, new ModuleParameters(), modulefunction.Unresolved, modulefunction.MultiWord, modulefunction.Selected, modulefunction2.Selected);
+                                        var mergedmodulefunction = new ModuleFunction(modulefunction.Type, modulefunction.HexCode, modulefunction.EcuAddress, modulefunction.EcuLength, modulefunction.EcuMask, modulefunction.Keyword, modulefunction.Translation, new ModuleParameters(), modulefunction.Unresolved, modulefunction.MultiWord, modulefunction.Selected, modulefunction2.Selected);
                                         foreach (var moduleparameter in modulefunction.ModuleParameters)
                                         {
-                                            var moduleparameter1 = moduleparameter;
                                             var moduleparameterselected2 = false;
                                             // Parameters are matched on keyword, custom flag and
                                             // data together. A match is removed from the second
                                             // list, so whatever is left after this loop exists
                                             // only in trace 2.
-                                            if (modulefunction2.ModuleParameters.Contains(moduleparameter1.Keyword, moduleparameter1.Custom, moduleparameter1.EcuData))
+                                            if (modulefunction2.ModuleParameters.Contains(moduleparameter.Keyword, moduleparameter.Custom, moduleparameter.EcuData))
                                             {
-                                                var moduleparameter2 = modulefunction2.ModuleParameters[moduleparameter1.Keyword, moduleparameter1.Custom, moduleparameter1.EcuData];
+                                                var moduleparameter2 = modulefunction2.ModuleParameters[moduleparameter.Keyword, moduleparameter.Custom, moduleparameter.EcuData];
                                                 moduleparameterselected2 = moduleparameter2.Selected;
                                                 modulefunction2.ModuleParameters.Remove(moduleparameter2);
                                             }
                                             // Only parameters whose selection differs are kept. A
                                             // parameter that is missing from trace 2 counts as
                                             // unselected there.
-                                            if (moduleparameter1.Selected != moduleparameterselected2) modulefunction3.ModuleParameters.Add(new ModuleParameter(moduleparameter1.HexCode, moduleparameter1.EcuData, moduleparameter1.Keyword, moduleparameter1.Translation, moduleparameter1.Unresolved, false, moduleparameter1.Custom, moduleparameter1.Selected, moduleparameterselected2));
+                                            if (moduleparameter.Selected != moduleparameterselected2) mergedmodulefunction.ModuleParameters.Add(new ModuleParameter(moduleparameter.HexCode, moduleparameter.EcuData, moduleparameter.Keyword, moduleparameter.Translation, moduleparameter.Unresolved, false, moduleparameter.Custom, moduleparameter.Selected, moduleparameterselected2));
                                         }
                                         foreach (var moduleparameter in modulefunction2.ModuleParameters)
                                         {
-                                            var moduleparameter1 = moduleparameter;
                                             // Parameters found only in trace 2 are listed only
                                             // when selected, with trace 1 marked as unselected.
-                                            if (moduleparameter1.Selected) modulefunction3.ModuleParameters.Add(new ModuleParameter(moduleparameter1.HexCode, moduleparameter1.EcuData, moduleparameter1.Keyword, moduleparameter1.Translation, moduleparameter1.Unresolved, false, moduleparameter1.Custom, false, moduleparameter1.Selected));
+                                            if (moduleparameter.Selected) mergedmodulefunction.ModuleParameters.Add(new ModuleParameter(moduleparameter.HexCode, moduleparameter.EcuData, moduleparameter.Keyword, moduleparameter.Translation, moduleparameter.Unresolved, false, moduleparameter.Custom, false, moduleparameter.Selected));
                                         }
                                         // A function whose parameters all agree is dropped, so
                                         // matching functions never appear in the output.
-                                        if (modulefunction3.ModuleParameters.Differences)
+                                        if (mergedmodulefunction.ModuleParameters.Differences)
                                         {
                                             // The remembered header is emitted only when its range
                                             // covers this entry. For example, a header at 0x10
                                             // with length 4 covers addresses 0x10 to 0x13 and so
                                             // covers 0x12, but it does not cover 0x14.
-                                            if (lastmodulefunction != null && lastmodulefunction.EcuAddress.Value + lastmodulefunction.EcuLength.Value > modulefunction3.EcuAddress.Value)
+                                            if (lastmodulefunction != null && lastmodulefunction.EcuAddress.Value + lastmodulefunction.EcuLength.Value > mergedmodulefunction.EcuAddress.Value)
                                             {
                                                 ModuleFunctions.Add(lastmodulefunction);
                                                 lastmodulefunction = null;
@@ -118,7 +116,7 @@ namespace NcsDummy.HelperClasses
                                                 // written at most once.
                                                 lastmodulefunction2 = null;
                                             }
-                                            ModuleFunctions.Add(modulefunction3);
+                                            ModuleFunctions.Add(mergedmodulefunction);
                                             Differences = true;
                                         }
                                     }
@@ -234,33 +232,31 @@ namespace NcsDummy.HelperClasses
                             }
                             else
                             {
-                                var modulefunction3 = new ModuleFunction(modulefunction.Type, modulefunction.HexCode, modulefunction.EcuAddress, modulefunction.EcuLength, modulefunction.EcuMask, modulefunction.Keyword, modulefunction.Translation, new ModuleParameters(), modulefunction.Unresolved, modulefunction.MultiWord, modulefunction.Selected, modulefunction2.Selected);
+                                var mergedmodulefunction = new ModuleFunction(modulefunction.Type, modulefunction.HexCode, modulefunction.EcuAddress, modulefunction.EcuLength, modulefunction.EcuMask, modulefunction.Keyword, modulefunction.Translation, new ModuleParameters(), modulefunction.Unresolved, modulefunction.MultiWord, modulefunction.Selected, modulefunction2.Selected);
                                 foreach (var moduleparameter in modulefunction.ModuleParameters)
                                 {
-                                    var moduleparameter1 = moduleparameter;
                                     var moduleparameterselected2 = false;
-                                    if (modulefunction2.ModuleParameters.Contains(moduleparameter1.Keyword, moduleparameter1.Custom, moduleparameter1.EcuData))
+                                    if (modulefunction2.ModuleParameters.Contains(moduleparameter.Keyword, moduleparameter.Custom, moduleparameter.EcuData))
                                     {
-                                        var moduleparameter2 = modulefunction2.ModuleParameters[moduleparameter1.Keyword, moduleparameter1.Custom, moduleparameter1.EcuData];
+                                        var moduleparameter2 = modulefunction2.ModuleParameters[moduleparameter.Keyword, moduleparameter.Custom, moduleparameter.EcuData];
                                         moduleparameterselected2 = moduleparameter2.Selected;
                                         modulefunction2.ModuleParameters.Remove(moduleparameter2);
                                     }
-                                    if (moduleparameter1.Selected != moduleparameterselected2) modulefunction3.ModuleParameters.Add(new ModuleParameter(moduleparameter1.HexCode, moduleparameter1.EcuData, moduleparameter1.Keyword, moduleparameter1.Translation, moduleparameter1.Unresolved, false, moduleparameter1.Custom, moduleparameter1.Selected, moduleparameterselected2));
+                                    if (moduleparameter.Selected != moduleparameterselected2) mergedmodulefunction.ModuleParameters.Add(new ModuleParameter(moduleparameter.HexCode, moduleparameter.EcuData, moduleparameter.Keyword, moduleparameter.Translation, moduleparameter.Unresolved, false, moduleparameter.Custom, moduleparameter.Selected, moduleparameterselected2));
                                 }
                                 foreach (var moduleparameter in modulefunction2.ModuleParameters)
                                 {
-                                    var moduleparameter1 = moduleparameter;
-                                    if (moduleparameter1.Selected) modulefunction3.ModuleParameters.Add(new ModuleParameter(moduleparameter1.HexCode, moduleparameter1.EcuData, moduleparameter1.Keyword, moduleparameter1.Translation, moduleparameter1.Unresolved, false, moduleparameter1.Custom, false, moduleparameter1.Selected));
+                                    if (moduleparameter.Selected) mergedmodulefunction.ModuleParameters.Add(new ModuleParameter(moduleparameter.HexCode, moduleparameter.EcuData, moduleparameter.Keyword, moduleparameter.Translation, moduleparameter.Unresolved, false, moduleparameter.Custom, false, moduleparameter.Selected));
                                 }
-                                if (modulefunction3.ModuleParameters.Differences)
+                                if (mergedmodulefunction.ModuleParameters.Differences)
                                 {
-                                    if (lastmodulefunction != null && lastmodulefunction.EcuAddress.Value + lastmodulefunction.EcuLength.Value > modulefunction3.EcuAddress.Value)
+                                    if (lastmodulefunction != null && lastmodulefunction.EcuAddress.Value + lastmodulefunction.EcuLength.Value > mergedmodulefunction.EcuAddress.Value)
                                     {
                                         ModuleFunctions.Add(lastmodulefunction);
                                         lastmodulefunction = null;
                                         lastmodulefunction2 = null;
                                     }
-                                    ModuleFunctions.Add(modulefunction3);
+                                    ModuleFunctions.Add(mergedmodulefunction);
                                     Differences = true;
                                 }
                             }
@@ -360,8 +356,8 @@ namespace NcsDummy.HelperClasses
                     modulefunctions.Remove(modulefunction);
                 }
             }
-            var sb = string.Empty;
-            if (!ModuleFunctions.Any()) sb = string.Format("No differences found between \"{0}\" and \"{1}\"", GetFileNameWithoutPath(FileNameInput), GetFileNameWithoutPath(FileNameInput2));
+            var message = string.Empty;
+            if (!ModuleFunctions.Any()) message = string.Format("No differences found between \"{0}\" and \"{1}\"", GetFileNameWithoutPath(FileNameInput), GetFileNameWithoutPath(FileNameInput2));
             else
             {
                 var list = new Collection<string>();
@@ -375,9 +371,9 @@ namespace NcsDummy.HelperClasses
                 }
                 if (ModuleFunctions.PropertyCount > 0) list.Add(string.Format("{0} {1}", ModuleFunctions.PropertyCount, TypeName(ModuleFunctions.PropertyCount, TypeNames.Property).ToLower()));
                 if (ModuleFunctions.UnoccupiedCount > 0) list.Add(string.Format("{0} {1}", ModuleFunctions.UnoccupiedCount, TypeName(ModuleFunctions.UnoccupiedCount, TypeNames.Unoccupied).ToLower()));
-                sb = string.Format("Differences found in {0} between \"{1}\" and \"{2}\"", Counts(list), GetFileNameWithoutPath(FileNameInput), GetFileNameWithoutPath(FileNameInput2));
+                message = string.Format("Differences found in {0} between \"{1}\" and \"{2}\"", Counts(list), GetFileNameWithoutPath(FileNameInput), GetFileNameWithoutPath(FileNameInput2));
             }
-            Log.AppendLine(sb + ".", LogSeverity.Info);
+            Log.AppendLine(message + ".", LogSeverity.Info);
             // Reaching this point always returns true. A failure can only come from an exception,
             // which Read catches.
             return true;
