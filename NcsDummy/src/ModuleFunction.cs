@@ -97,7 +97,7 @@ namespace NcsDummy
 
 				var ecumasklength = bytes[13 + p + adj];
 				// The mask starts two bytes after its length byte, at 15 + p + adj.
-				_ecumask = new EcuMask(bytes, (15 + p + adj), (int)ecumasklength);
+				_ecumask = new EcuMask(bytes, 15 + p + adj, ecumasklength);
 				_keyword = string.Empty;
 			}
 			else if (Type == Types.Unoccupied)
@@ -117,10 +117,10 @@ namespace NcsDummy
 				var ecumasklength = bytes[11 + p + adj];
 				// Unoccupied blocks have no hex code, so their layout sits two bytes earlier than
 				// functions and properties.
-				_ecumask = new EcuMask(bytes, (13 + p + adj), (int)ecumasklength);
+				_ecumask = new EcuMask(bytes, 13 + p + adj, ecumasklength);
 				_keyword = string.Empty;
 			}
-			else _keyword = Encoding.GetEncoding(437).GetString(bytes, (p + 10), bytes.Length - p - 2 - 10);
+			else _keyword = Encoding.GetEncoding(437).GetString(bytes, p + 10, bytes.Length - p - 2 - 10);
 
 			_translation = string.Empty;
 			_moduleparameters = new ModuleParameters();

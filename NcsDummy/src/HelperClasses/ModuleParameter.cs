@@ -122,7 +122,7 @@ namespace NcsDummy.HelperClasses
 			switch (bytes[1])
 			{
 			case 10:
-				this._ecudata = new EcuData(bytes, 5, (int)bytes[3]);
+				this._ecudata = new EcuData(bytes, 5, bytes[3]);
 				break;
 			case 16:
 				this._hexcode = new HexCode(new byte[]
@@ -130,7 +130,7 @@ namespace NcsDummy.HelperClasses
 					bytes[3],
 					bytes[4]
 				});
-				this._ecudata = new EcuData(bytes, 7, (int)bytes[5]);
+				this._ecudata = new EcuData(bytes, 7, bytes[5]);
 				break;
 			}
 			this._keyword = string.Empty;
@@ -155,16 +155,16 @@ namespace NcsDummy.HelperClasses
 		}
 		public void EcuDataAppend(EcuData ecudata)
 		{
-			byte[] array = new byte[this.EcuData.Length + ecudata.Length];
+			byte[] bytes = new byte[this.EcuData.Length + ecudata.Length];
 			for (int i = 0; i < this.EcuData.Length; i++)
 			{
-				array[i] = this.EcuData.Bytes[i];
+				bytes[i] = this.EcuData.Bytes[i];
 			}
 			for (int i = 0; i < ecudata.Length; i++)
 			{
-				array[this.EcuData.Length + i] = ecudata.Bytes[i];
+				bytes[this.EcuData.Length + i] = ecudata.Bytes[i];
 			}
-			this._ecudata = new EcuData(array);
+			this._ecudata = new EcuData(bytes);
 		}
 		/// <summary>
 		/// For each nonzero mask byte the data byte is shifted left once per trailing zero bit of
@@ -172,25 +172,25 @@ namespace NcsDummy.HelperClasses
 		/// </summary>
 		public EcuData GetEcuDataMasked(EcuMask ecumask)
 		{
-			byte[] array = new byte[this.EcuData.Length];
+			byte[] bytes = new byte[this.EcuData.Length];
 			for (int i = 0; i < this.EcuData.Length; i += ecumask.Length)
 			{
 				for (int j = 0; j < ecumask.Length; j++)
 				{
-					byte b = ecumask.Bytes[j];
-					if (b != 0)
+					byte maskbyte = ecumask.Bytes[j];
+					if (maskbyte != 0)
 					{
-						byte b2 = this.EcuData.Bytes[i + j];
-						while (b % 2 == 0)
+						byte databyte = this.EcuData.Bytes[i + j];
+						while (maskbyte % 2 == 0)
 						{
-							b = (byte)(b >> 1);
-							b2 = (byte)(b2 << 1);
+							maskbyte = (byte)(maskbyte >> 1);
+							databyte = (byte)(databyte << 1);
 						}
-						array[i + j] = b2;
+						bytes[i + j] = databyte;
 					}
 				}
 			}
-			return new EcuData(array);
+			return new EcuData(bytes);
 		}
 		public override string ToString()
 		{
