@@ -20,8 +20,8 @@ namespace NcsDummy
 		private bool _exporttranslations;
 		private bool _exporthexcodes;
 		private ExportSorting _exportsorting;
-		private ExportTypes _exporttypes;
-		private ListTypes _listtypes;
+		private ExportTypes _exporttype;
+		private ListTypes _listtype;
 		private string _chassis;
 
 		private Translations _translations;
@@ -39,9 +39,9 @@ namespace NcsDummy
 
 		public ExportSorting SortMode { get { return _exportsorting; } set { _exportsorting = value; } }
 
-		public ExportTypes ExportType { get { return _exporttypes; } set { _exporttypes = value; } }
+		public ExportTypes ExportType { get { return _exporttype; } set { _exporttype = value; } }
 
-		public ListTypes ListType { get { return _listtypes; } set { _listtypes = value; } }
+		public ListTypes ListType { get { return _listtype; } set { _listtype = value; } }
 
 		public string Chassis { get { return _chassis; } set { _chassis = value; } }
 
@@ -100,13 +100,13 @@ namespace NcsDummy
 		public bool Read(string filename)
 		{
 			FileNameInput = filename;
-			var b = false;
+			var success = false;
 			Stream stream = null;
 			try
 			{
 				stream = File.OpenRead(FileNameInput);
 				// The derived parser must not close the stream; it is closed here in finally.
-				b = ReadCharacters(stream);
+				success = ReadCharacters(stream);
 			}
 			catch (Exception ex)
 			{
@@ -122,9 +122,9 @@ namespace NcsDummy
 			}
 
 			// Any failed read clears partial data, so IsReset is true afterwards.
-			if (!b) Reset();
+			if (!success) Reset();
 
-			return b;
+			return success;
 		}
 		protected abstract bool ReadCharacters(Stream stream);
 
@@ -163,7 +163,7 @@ namespace NcsDummy
 		public bool Write(string filename)
 		{
 			FileNameOutput = filename;
-			var b = false;
+			var success = false;
 			TextWriter textwriter = null;
 			try
 			{
@@ -193,7 +193,7 @@ namespace NcsDummy
 				textwriter.Write(stringbuilder.ToString());
 
 				Log.AppendLine(string.Format("Successfully exported {0} to \"{1}\".", ListName(0).ToLower(), GetFileNameWithoutPath(FileNameOutput)), LogSeverity.Info, FileNameOutput);
-				b = true;
+				success = true;
 			}
 			catch (Exception ex)
 			{
@@ -208,7 +208,7 @@ namespace NcsDummy
 				}
 			}
 
-			return b;
+			return success;
 		}
 		protected abstract void WriteList(StringBuilder stringbuilder);
 

@@ -54,11 +54,11 @@ namespace NcsDummy.HelperClasses
 
         public object Clone()
         {
-            var newitem = new Nettodatas();
+            var nettodatas = new Nettodatas();
             // Each entry is cloned, so edits to the copy leave this collection's entries
             // untouched.
-            foreach (var item in this) newitem.Add((Nettodata)item.Clone());
-            return newitem;
+            foreach (var nettodata in this) nettodatas.Add((Nettodata)nettodata.Clone());
+            return nettodatas;
         }
     }
 }

@@ -299,12 +299,12 @@ namespace NcsDummy.HelperClasses
 
                     foreach (ValueListElement le in this)
                     {
-                        List<Hex> duplicates = le.Values.UnresolvedHexCodes;
-                        if (duplicates.Count > 0)
+                        List<Hex> unresolved = le.Values.UnresolvedHexCodes;
+                        if (unresolved.Count > 0)
                         {
                             List<Hex> listed;
-                            if (unresolvedvaluehexcodes.TryGetValue(le.HexCode, out listed)) listed.AddRange(duplicates);
-                            else unresolvedvaluehexcodes.Add(le.HexCode, duplicates);
+                            if (unresolvedvaluehexcodes.TryGetValue(le.HexCode, out listed)) listed.AddRange(unresolved);
+                            else unresolvedvaluehexcodes.Add(le.HexCode, unresolved);
                         }
                     }
 
@@ -324,13 +324,13 @@ namespace NcsDummy.HelperClasses
 
                     foreach (ValueListElement le in this)
                     {
-                        List<string> dups = le.Values.UnresolvedDescriptions;
-                        if (dups.Count > 0)
+                        List<string> unresolved = le.Values.UnresolvedDescriptions;
+                        if (unresolved.Count > 0)
                         {
                             // Elements that share a description share one entry.
                             List<string> listed;
-                            if (unresolvedvaluedescriptions.TryGetValue(le.Description, out listed)) listed.AddRange(dups);
-                            else unresolvedvaluedescriptions.Add(le.Description, dups);
+                            if (unresolvedvaluedescriptions.TryGetValue(le.Description, out listed)) listed.AddRange(unresolved);
+                            else unresolvedvaluedescriptions.Add(le.Description, unresolved);
                         }
                     }
 
