@@ -19,12 +19,12 @@ class WTest {
         // Poll while the state stays 0, at most 500 times 10 ms, about 5 seconds; on timeout the
         // state is still 0 and the error branch runs.
         int i = 0;
-        while (Ediabas.API.apiState() == 0 && i++ < 500) System.Threading.Thread.Sleep(10);
+        while (Ediabas.API.apiState() == 0 && i++ < 500) Thread.Sleep(10);
         // The state is read again because the loop may stop on the count alone.
         int state = Ediabas.API.apiState();
         Console.WriteLine("state=" + state + " (1=READY,3=ERROR)  err=" + Ediabas.API.apiErrorCode());
         if (state == 1) {
-            string v = null;
+            string v;
             Ediabas.API.apiResultText(out v, "ECU", 1, "");      Console.WriteLine("ECU      = " + v);
             Ediabas.API.apiResultText(out v, "REVISION", 1, ""); Console.WriteLine("REVISION = " + v);
             Ediabas.API.apiResultText(out v, "PACKAGE", 1, "");  Console.WriteLine("PACKAGE  = " + v);

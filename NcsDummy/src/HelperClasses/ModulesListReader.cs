@@ -17,8 +17,7 @@ namespace NcsDummy.HelperClasses
 				string[] files = Directory.GetFiles(ncsexpertchassispath, "*.C??");
 				for (int i = 0; i < files.Length; i++)
 				{
-					string text = files[i];
-					listitems.Add(Path.GetFileName(text).ToUpper());
+					listitems.Add(Path.GetFileName(files[i]).ToUpper());
 				}
 				if (listitems.Count > 0)
 				{

@@ -49,7 +49,7 @@ namespace NcsDummy.HelperClasses
             }
             else
             {
-                Log.AppendLine(string.Format("Please select a valid path to a trace file."), LogSeverity.Error);
+                Log.AppendLine("Please select a valid path to a trace file.", LogSeverity.Error);
                 return null;
             }
         }
